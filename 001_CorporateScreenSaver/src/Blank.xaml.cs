@@ -1,0 +1,10 @@
+namespace CorporateScreenSaver
+{
+    public partial class Blank
+    {
+        public Blank()
+        {
+            InitializeComponent();
+        }
+    }
+}
