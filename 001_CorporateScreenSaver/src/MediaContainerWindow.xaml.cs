@@ -17,7 +17,7 @@ namespace CorporateScreenSaver
 
     using Classlib;
 
-    using CorporateScreenSaver.Data.Xml;
+    using static CorporateScreenSaver.Data.Xml;
 
     using MouseKeyboardActivityMonitor;
     using MouseKeyboardActivityMonitor.WinApi;

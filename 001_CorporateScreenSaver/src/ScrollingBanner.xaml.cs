@@ -12,7 +12,7 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using CorporateScreenSaver.Data.Xml;
+using static CorporateScreenSaver.Data.Xml;
 
 namespace CorporateScreenSaver
 {

@@ -163,6 +163,24 @@ namespace CorporateScreenSaver.Annotations
     }
 
     /// <summary>
+    /// How a symbol marked with <see cref="UsedImplicitlyAttribute"/> is used.
+    /// </summary>
+    [Flags]
+    public enum ImplicitUseKindFlags
+    {
+        Default = 0
+    }
+
+    /// <summary>
+    /// Which members of a symbol marked with <see cref="UsedImplicitlyAttribute"/> are used too.
+    /// </summary>
+    [Flags]
+    public enum ImplicitUseTargetFlags
+    {
+        Default = 0
+    }
+
+    /// <summary>
     /// Applies to parameters only and carries no data.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter, AllowMultiple = false)]

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using CorporateScreenSaver.Data.Xml;
+using static CorporateScreenSaver.Data.Xml;
 using Microsoft.Win32;
 using WPF.ObneTia.ServiceProviders.UI;
 

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Input;
-using CorporateScreenSaver.Data.Xml;
+using static CorporateScreenSaver.Data.Xml;
 using Microsoft.Win32;
 
 namespace CorporateScreenSaver.Configuration

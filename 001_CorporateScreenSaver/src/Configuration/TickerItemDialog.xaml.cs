@@ -4,7 +4,7 @@ namespace CorporateScreenSaver.Configuration
     using System;
     using System.Windows;
 
-    using CorporateScreenSaver.Data.Xml;
+    using static CorporateScreenSaver.Data.Xml;
     #endregion
 
     /// <summary>
