@@ -175,7 +175,6 @@ namespace CorporateScreenSaver
                 case MediaType.StillImage:
                     MediaViewPort.Source =
                         curMediaItemToPlay.LocalMediaFile;
-                    MediaViewPort.Position = new TimeSpan(0);
 
                     var mt = new MediaTimeline(_playlist.PlaylistItems[_playlistPlayPosition].LocalMediaFile);
                     mt.Duration = _playlist.PlaylistItems[_playlistPlayPosition].Duration;
