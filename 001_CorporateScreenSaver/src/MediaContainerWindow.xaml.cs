@@ -278,6 +278,8 @@ namespace CorporateScreenSaver
                 Global.LogWarning("Removing failed media item from playlist " + failedMediaItem.LocalMediaFile);
                 _playlist.PlaylistItems.RemoveAt(_playlist.
                     PlaylistItems.ToList().FindIndex(p => p.Id.Equals(failedMediaItem.Id)));
+                // The items after it have moved up one; AdvanceMedia steps on from here next.
+                _playlistPlayPosition--;
             }
             else
                 Global.LogWarning(failedMediaItem.LocalMediaFile + " has failed to play for a count of " + _failureLog[failedMediaItem.Id]);
