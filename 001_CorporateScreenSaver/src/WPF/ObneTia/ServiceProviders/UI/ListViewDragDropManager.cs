@@ -21,7 +21,7 @@ namespace WPF.ObneTia.ServiceProviders.UI
 		readonly ListView listView;
 		Point dragStartPoint;
 		/// <summary>
-		/// The row pressed or being dragged, or -1 when there is none.
+		/// The row last pressed, or -1 when the press was not on a row or its drag is over.
 		/// </summary>
 		int dragIndex = -1;
 
@@ -82,10 +82,11 @@ namespace WPF.ObneTia.ServiceProviders.UI
 
 		void listView_Drop(object sender, DragEventArgs e)
 		{
-			int oldIndex = this.dragIndex;
+			// Only an item of this ListView counts; anything else dragged in is no move.
+			ItemType item = e.Data.GetData(typeof(ItemType)) as ItemType;
+			int oldIndex = item == null ? -1 : this.listView.Items.IndexOf(item);
 			int newIndex = this.IndexUnderDragCursor();
-			ItemType item = oldIndex < 0 ? null : this.listView.Items[oldIndex] as ItemType;
-			if (item == null || newIndex < 0 || newIndex == oldIndex)
+			if (oldIndex < 0 || newIndex < 0 || newIndex == oldIndex)
 			{
 				e.Effects = DragDropEffects.None;
 				return;
