@@ -92,8 +92,8 @@ namespace CorporateScreenSaver.Tests
         [InlineData(true)]
         public void LoadPlaylistFallsBackToTheDefaultMovieWhenNoItemCanBeRead(bool malformed)
         {
-            WriteSettings(DateTime.Now, new string[0], new[] { TItem(1, "Welcome") });
             if (malformed) File.WriteAllText(_file.LocalPath, "<XScreens Created=\"x\"><PlaylistItems><Item><Id>1</Item>");
+            else WriteSettings(DateTime.Now, new string[0], new[] { TItem(1, "Welcome") });
 
             var playlist = new Load(_file).LoadPlaylist();
 

@@ -21,7 +21,7 @@ namespace WPF.ObneTia.ServiceProviders.UI
 		readonly ListView listView;
 		Point dragStartPoint;
 		/// <summary>
-		/// The row last pressed, or -1 when the press was not on a row or its drag is over.
+		/// The row last pressed, or -1 when the press was not on a row or its drag has started.
 		/// </summary>
 		int dragIndex = -1;
 
@@ -68,16 +68,9 @@ namespace WPF.ObneTia.ServiceProviders.UI
 				return;
 
 			ItemType item = this.listView.Items[this.dragIndex] as ItemType;
-			try
-			{
-				// DoDragDrop returns only once the item has been dropped or the drag cancelled.
-				if (item != null)
-					DragDrop.DoDragDrop(this.listView, item, DragDropEffects.Move);
-			}
-			finally
-			{
-				this.dragIndex = -1;
-			}
+			this.dragIndex = -1;
+			if (item != null)
+				DragDrop.DoDragDrop(this.listView, item, DragDropEffects.Move);
 		}
 
 		void listView_Drop(object sender, DragEventArgs e)
