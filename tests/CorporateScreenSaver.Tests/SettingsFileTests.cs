@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -32,12 +33,13 @@ namespace CorporateScreenSaver.Tests
         }
 
         /// <summary>
-        /// Writes the file as SaveXmlData.ToFile lays it out: no declaration, no white space.
+        /// Writes the file as SaveXmlData.ToFile lays it out: no declaration, no white space, and
+        /// Created in the invariant culture unless another format is given.
         /// </summary>
-        private void WriteSettings(DateTime created, string[] items, string[] tickerItems)
+        private void WriteSettings(DateTime created, string[] items, string[] tickerItems, IFormatProvider dateFormat = null)
         {
             var xml = new StringBuilder();
-            xml.Append("<XScreens Created=\"").Append(created).Append("\">");
+            xml.Append("<XScreens Created=\"").Append(created.ToString(dateFormat ?? CultureInfo.InvariantCulture)).Append("\">");
             xml.Append("<ApplicationConfiguration><OperationalMode>0</OperationalMode><MuteMedia>1</MuteMedia>" +
                        "<MediaStretch>0</MediaStretch><DisplayMode>0</DisplayMode><BlankSecondMonitor>1</BlankSecondMonitor>" +
                        "<ShowTicker>1</ShowTicker><TickerPosition>2</TickerPosition><EnableDebugMode>0</EnableDebugMode>" +
@@ -116,6 +118,30 @@ namespace CorporateScreenSaver.Tests
             Assert.Equal(created, ticker.Created);
             Assert.Equal(new[] { "Canteen opens at 8", "R&D: build <3.2> is out" },
                 ticker.TickerItems.Select(t => t.Message));
+        }
+
+        [Fact]
+        public void CreatedIsReadAfterTheRegionalFormatChanges()
+        {
+            var created = new DateTime(2026, 11, 30, 9, 15, 0);
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                WriteSettings(created, new[] { Item(1, "intro.mp4", "00:01:00") }, new[] { TItem(1, "Welcome") });
+                var playlist = new Load(_file).LoadPlaylist();
+                Assert.Equal(created, playlist.Created);
+                Assert.Equal(_folder + "intro.mp4", Assert.Single(playlist.PlaylistItems).LocalMediaFile.LocalPath);
+                Assert.Equal(created, new Load(_file).TickerMessages().Created);
+
+                // A file saved in the regional format of its day is still read in that format.
+                WriteSettings(created, new[] { Item(1, "intro.mp4", "00:01:00") }, new[] { TItem(1, "Welcome") }, CultureInfo.CurrentCulture);
+                Assert.Equal(created, new Load(_file).TickerMessages().Created);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -233,10 +233,9 @@ namespace CorporateScreenSaver.Data
                 {
                     if (reader.Name == "XScreens" || reader.ReadToFollowing("XScreens"))
                     {
-                        // The date is parsed in the current culture, as ToFile writes it. A
-                        // missing or unreadable Created attribute throws out of this method,
+                        // A missing or unreadable Created attribute throws out of this method,
                         // because nothing here catches it.
-                        playlist.Created = DateTime.Parse(reader.GetAttribute("Created"));
+                        playlist.Created = ParseCreated(reader.GetAttribute("Created"));
                     }
                     
                     reader.MoveToAttribute("TickerItems");
@@ -294,7 +293,7 @@ namespace CorporateScreenSaver.Data
                         {
                             if (reader.Name == "XScreens" || reader.ReadToFollowing("XScreens"))
                             {
-                                playlist.Created = DateTime.Parse(reader.GetAttribute("Created"));
+                                playlist.Created = ParseCreated(reader.GetAttribute("Created"));
                             }
                             
                             reader.MoveToAttribute("PlaylistItems");
@@ -363,6 +362,20 @@ namespace CorporateScreenSaver.Data
                 // themselves are the same ones.
                 playlist.PlaylistItems = new ObservableCollection<PlaylistItem>(playlistItems);
                 return playlist;
+            }
+
+            /// <summary>
+            /// ToFile writes Created in the invariant culture, so a change of the user's regional
+            /// format does not stop it being read. A file saved before that holds the format of
+            /// the culture it was saved in, which the current culture reads when the invariant
+            /// one cannot.
+            /// </summary>
+            private static DateTime ParseCreated(string created)
+            {
+                DateTime value;
+                return DateTime.TryParse(created, CultureInfo.InvariantCulture, DateTimeStyles.None, out value)
+                    ? value
+                    : DateTime.Parse(created);
             }
 
         }
@@ -440,9 +453,9 @@ namespace CorporateScreenSaver.Data
                 {
                     writer.WriteStartDocument();
                     writer.WriteStartElement("XScreens");
-                    // Written in the current culture and read back with DateTime.Parse, so a file
-                    // saved under one culture's date format may not parse under another.
-                    writer.WriteAttributeString("Created", DateTime.Now.ToString());
+                    // Written in the invariant culture, which the loaders read back whatever the
+                    // user's regional format.
+                    writer.WriteAttributeString("Created", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                     
                     // Application configuration
                     writer.WriteStartElement("ApplicationConfiguration");
