@@ -116,10 +116,10 @@ namespace CorporateScreenSaver
                             }
                             break;
                         case DisplayMode.Stretched:
-                            // Both index 0 and index 1 are read here, so this mode needs at least
-                            // two screens present.
+                            // With one screen only, the secondary counts as empty and the window
+                            // covers the primary alone.
                             var primaryScreen = Screen.AllScreens[0].Bounds;
-                            var secondaryScreen = Screen.AllScreens[1].Bounds;
+                            var secondaryScreen = Screen.AllScreens.Length > 1 ? Screen.AllScreens[1].Bounds : Rectangle.Empty;
 
                             // Example: a 1920x1080 primary and a 1280x1024 secondary give a
                             // 3200x1080 window. The height follows only the primary.
