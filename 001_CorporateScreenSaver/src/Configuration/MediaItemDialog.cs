@@ -89,12 +89,12 @@ namespace CorporateScreenSaver.Configuration
 
         private bool ValidateForm()
         {
-            if (string.IsNullOrWhiteSpace(TxtFile.Text))
+            if (!Uri.TryCreate(TxtFile.Text, UriKind.Absolute, out _))
             {
                 MessageBox.Show("You must specify a file");
                 return false;
             }          
-            if (string.IsNullOrWhiteSpace(TxtSeconds.Text))
+            if (!double.TryParse(TxtSeconds.Text, out _))
             {
                 MessageBox.Show("You must enter a media duration");
                 return false;
