@@ -135,7 +135,7 @@ namespace CorporateScreenSaver
 
             Playlist temp = loader.LoadPlaylist();
 
-            if (_currentPlaylistTimeStamp == DateTime.Parse("01/01/0001 00:00:00"))
+            if (_currentPlaylistTimeStamp == DateTime.Parse("01/01/0001 00:00:00", System.Globalization.CultureInfo.InvariantCulture))
             {
                 _currentPlaylistTimeStamp = temp.Created;
                 _playlist = temp;
@@ -144,11 +144,16 @@ namespace CorporateScreenSaver
 
             if (_currentPlaylistTimeStamp != temp.Created)
             {
-                _playlist = null;
-                _playlist = temp;
-                _currentPlaylistTimeStamp = _playlist.Created;
-                _playlistPlayPosition = 0;
-                _failureLog = new System.Collections.Generic.Dictionary<int, int>();
+                // The timer runs on a pool thread; the swap is made on the window's thread, where
+                // playback reads the playlist and its position.
+                Dispatcher.Invoke(new Action(() =>
+                {
+                    _playlist = null;
+                    _playlist = temp;
+                    _currentPlaylistTimeStamp = _playlist.Created;
+                    _playlistPlayPosition = 0;
+                    _failureLog = new System.Collections.Generic.Dictionary<int, int>();
+                }));
             }
 
             System.Diagnostics.Debug.WriteLine(_playlist.Created);
@@ -160,6 +165,9 @@ namespace CorporateScreenSaver
 
         private void PlayMedia()
         {
+            // Every item has been dropped as unplayable, so there is nothing left to show.
+            if (_playlist.PlaylistItems.Count == 0) return;
+
             var index = _playlist.PlaylistItems.Count - 1;
             Global.LogDebug(@"Playlist Position: " + _playlistPlayPosition +
                              @" / " + index + @" at " +
@@ -181,11 +189,15 @@ namespace CorporateScreenSaver
                     MediaViewPort.Clock = mt.CreateClock(false) as MediaClock;
                     MediaViewPort.IsMuted = _config.MuteMedia;
 
+                    // An assigned clock drives the playback, and Play would throw while it is set.
                     if (MediaViewPort.Clock != null)
                     {
                         MediaViewPort.Clock.Completed += Clock_Completed;
                     }
-                    MediaViewPort.Play();
+                    else
+                    {
+                        MediaViewPort.Play();
+                    }
                     break;
                 case MediaType.Flash:
                 case MediaType.FlashVideo:
@@ -249,7 +261,9 @@ namespace CorporateScreenSaver
 
                     break;
                 case MediaType.Na:
-                    AdvanceMedia();
+                    // Skips to the next item, unless no item can play: that would go round for ever.
+                    if (_playlist.PlaylistItems.Any(p => p.Type != MediaType.Na))
+                        AdvanceMedia();
                     break;
             }
         }
