@@ -4,7 +4,8 @@
  * reloads the playlist from the file. When the file's Created value differs from the one held, the
  * new playlist replaces the old one and the position restarts at 0. Each ScrollComplete moves to
  * the next message, wrapping after the last, and PlayTicker queues a stop, a text change and a
- * start on the dispatcher. Playback starts at Loaded only when the playlist has items.
+ * start on the dispatcher. Playback starts at Loaded only when the playlist has items, and stops
+ * when a reload leaves it empty.
  */
 using System;
 using System.Diagnostics;
@@ -84,7 +85,7 @@ namespace CorporateScreenSaver
             // Matches only the default DateTime, so this branch runs only on the very first load.
             // It sets the timestamp equal to the file's value, which makes the comparison below
             // false on the same call.
-            if (_currentTickerPlaylistTimestamp == DateTime.Parse("01/01/0001 00:00:00"))
+            if (_currentTickerPlaylistTimestamp == DateTime.Parse("01/01/0001 00:00:00", System.Globalization.CultureInfo.InvariantCulture))
             {
                 try
                 {
@@ -103,11 +104,15 @@ namespace CorporateScreenSaver
             {
                 // Example: a held Created of 09:00 and a file value of 09:05 swap in the new list.
                 // Resetting to 0 keeps an index from a longer old list from running past the end
-                // of the new one.
-                _tickerPlaylist = null;
-                _tickerPlaylist = xmlTickerPlaylist;
-                _currentTickerPlaylistTimestamp = xmlTickerPlaylist.Created;
-                _tickerPosition = 0;
+                // of the new one. The swap is made on the window's thread, where the ticker reads
+                // the list and its position.
+                Dispatcher.Invoke(new Action(() =>
+                {
+                    _tickerPlaylist = null;
+                    _tickerPlaylist = xmlTickerPlaylist;
+                    _currentTickerPlaylistTimestamp = xmlTickerPlaylist.Created;
+                    _tickerPosition = 0;
+                }));
                 Global.LogDebug("Ticker playlist updated from XML file");
             }
 
@@ -175,6 +180,9 @@ namespace CorporateScreenSaver
         /// </summary>
         void AdvanceTicker()
         {
+            // A reload has left no message to show.
+            if (_tickerPlaylist.TickerItems.Count == 0) return;
+
             //move pointer to next advert in array and start scrolling
             if (_tickerPlaylist.TickerItems.Count - 1 == _tickerPosition)
             {
@@ -205,6 +213,12 @@ namespace CorporateScreenSaver
             {
                 PlayTicker();
             }
+        }
+
+        private void ScrollingBanner_OnClosed(object sender, EventArgs e)
+        {
+            // Stops the reloads, which would otherwise go on and keep the window alive.
+            _tickerMessagesReloadTimer.Dispose();
         }
     }
 }
