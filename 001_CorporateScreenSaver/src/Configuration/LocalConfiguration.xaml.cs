@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -181,7 +182,7 @@ namespace CorporateScreenSaver.Configuration
                 if (item.LocalMediaFile == null) return;
                 if (item.Id == 0)
                 {
-                    item.Id = _mediaplaylists.Count + 1;
+                    item.Id = _mediaplaylists.Select(p => p.Id).DefaultIfEmpty().Max() + 1;
                 }
                 _mediaplaylists.Add(item);              
             }
@@ -223,7 +224,7 @@ namespace CorporateScreenSaver.Configuration
                 if (ticker.Message == null) return;
                 if (ticker.Id == 0)
                 {
-                    ticker.Id = _tickerMessages.Count + 1;
+                    ticker.Id = _tickerMessages.Select(t => t.Id).DefaultIfEmpty().Max() + 1;
                     _tickerMessages.Add(ticker);               
                 }
             }
