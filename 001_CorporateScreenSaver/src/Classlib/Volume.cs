@@ -26,8 +26,10 @@ namespace CorporateScreenSaver.Classlib
         internal void UnMute()
         {
             if (_ssMuted == true)
-                _defaultDevice.AudioEndpointVolume.Mute =
-                    !_defaultDevice.AudioEndpointVolume.Mute;
+            {
+                _defaultDevice.AudioEndpointVolume.Mute = false;
+                _ssMuted = false;
+            }
         }
     }
 }
