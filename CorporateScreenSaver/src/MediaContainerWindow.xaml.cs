@@ -135,7 +135,7 @@ namespace CorporateScreenSaver
 
             Playlist temp = loader.LoadPlaylist();
 
-            if (_currentPlaylistTimeStamp == DateTime.Parse("01/01/0001 00:00:00", System.Globalization.CultureInfo.InvariantCulture))
+            if (_currentPlaylistTimeStamp == DateTime.MinValue)
             {
                 _currentPlaylistTimeStamp = temp.Created;
                 _playlist = temp;

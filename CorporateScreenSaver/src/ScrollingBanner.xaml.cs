@@ -85,7 +85,7 @@ namespace CorporateScreenSaver
             // Matches only the default DateTime, so this branch runs only on the very first load.
             // It sets the timestamp equal to the file's value, which makes the comparison below
             // false on the same call.
-            if (_currentTickerPlaylistTimestamp == DateTime.Parse("01/01/0001 00:00:00", System.Globalization.CultureInfo.InvariantCulture))
+            if (_currentTickerPlaylistTimestamp == DateTime.MinValue)
             {
                 try
                 {
