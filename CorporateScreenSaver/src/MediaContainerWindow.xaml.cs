@@ -59,9 +59,9 @@ namespace CorporateScreenSaver
         private System.Collections.Generic.Dictionary<int, int>
             _failureLog = new System.Collections.Generic.Dictionary<int, int>();
 
-        private IntPtr _previewHwind;
+        private IntPtr _previewHwnd;
         private bool _previewMode;
-        private IntPtr _thisHWind;
+        private IntPtr _thisHwnd;
         private Playlist _playlist; //The active playlist
         private int _playlistPlayPosition; //The position of playback in a playlist
         private DateTime _currentPlaylistTimeStamp;
@@ -70,7 +70,7 @@ namespace CorporateScreenSaver
         private Timer _flashPlaybackTimer;
         private AxShockwaveFlash _axShockwaveFlash;
         private WindowsFormsHost _flashHost;
-        private readonly MouseHookListener _mMouseHookManager;
+        private readonly MouseHookListener _mouseHookManager;
         private int _totalWidth;
         private int _totalHeight;
         private Volume _volumeCtrl = new Volume();
@@ -83,8 +83,8 @@ namespace CorporateScreenSaver
             IntPtr previewHandle)
         {
             InitializeComponent();
-            _previewHwind = previewHandle;
-            _previewMode = _previewHwind != IntPtr.Zero;
+            _previewHwnd = previewHandle;
+            _previewMode = _previewHwnd != IntPtr.Zero;
             if (!_previewMode)
             {
                 _totalWidth = width;
@@ -101,9 +101,9 @@ namespace CorporateScreenSaver
             _loadPlaylistTimer.AutoReset = true;
             _loadPlaylistTimer.Start();
 
-            _mMouseHookManager = new MouseHookListener(new GlobalHooker());
-            _mMouseHookManager.Enabled = true;
-            _mMouseHookManager.MouseDown += HookManager_MouseDown;
+            _mouseHookManager = new MouseHookListener(new GlobalHooker());
+            _mouseHookManager.Enabled = true;
+            _mouseHookManager.MouseDown += HookManager_MouseDown;
 
             if (_config.MuteMedia && !_previewMode)
             {
@@ -432,17 +432,17 @@ namespace CorporateScreenSaver
 
         private void MediaContainerWindow_OnSourceInitialized(object sender, EventArgs e)
         {
-            _thisHWind =
+            _thisHwnd =
                 new
                     WindowInteropHelper(this).Handle;
             if (_previewMode)
             {
-                SetParent(_thisHWind, _previewHwind);
-                SetWindowLong(_thisHWind,
-                    -16, new System.IntPtr(GetWindowLong(_thisHWind,
+                SetParent(_thisHwnd, _previewHwnd);
+                SetWindowLong(_thisHwnd,
+                    -16, new System.IntPtr(GetWindowLong(_thisHwnd,
                         -16) | 0x40000000));
                 System.Drawing.Rectangle rectangle;
-                GetClientRect(_previewHwind, out rectangle);
+                GetClientRect(_previewHwnd, out rectangle);
                 _totalWidth = rectangle.Width;
                 _totalHeight = rectangle.Height;
                 WindowStartupLocation =
