@@ -3,8 +3,7 @@ namespace CorporateScreenSaver
     #region Using Directives
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Forms
-        ;
+    using System.Windows.Forms;
     using System.Windows.Forms.Integration;
 
     using AxShockwaveFlashObjects;

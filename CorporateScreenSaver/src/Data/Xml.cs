@@ -449,7 +449,7 @@ namespace CorporateScreenSaver.Data
                 
                 // The whole file is truncated and rewritten, so all three sections must be passed
                 // on every save; anything not passed in is lost.
-                using (var writer = XmlWriter.Create(_fileLocation.LocalPath.ToString(), xmlSettings))
+                using (var writer = XmlWriter.Create(_fileLocation.LocalPath, xmlSettings))
                 {
                     writer.WriteStartDocument();
                     writer.WriteStartElement("XScreens");

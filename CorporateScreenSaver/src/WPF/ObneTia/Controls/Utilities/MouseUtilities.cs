@@ -23,7 +23,7 @@ namespace WPF.ObneTia.Controls.Utilities
 			GetCursorPos(ref mouse);
 			// PointFromScreen throws an InvalidOperationException when relativeTo is not connected
 			// to a PresentationSource.
-			return relativeTo.PointFromScreen(new Point((double)mouse.X, (double)mouse.Y));
+			return relativeTo.PointFromScreen(new Point(mouse.X, mouse.Y));
 		}
 
 		/// <summary>
