@@ -145,7 +145,7 @@ namespace CorporateScreenSaver.Configuration
             if ((DisplayMode) CmbDisplayMode.SelectedValue == DisplayMode.Duplicate)
             {
                 MessageBox.Show("Display mode Duplicate is not available yet, setting Stretch", "Information");
-                CmbDisplayMode.SelectedIndex = 2;
+                CmbDisplayMode.SelectedItem = DisplayMode.Stretched;
             }
 
             // create a configuration item
